@@ -102,7 +102,9 @@ public class AppManager : MonoBehaviour {
     {
         PremioWindow.SetActive(true);
         OcultarConfirmacionCompra();
-        string postData = "{\"Monto\":" + dataProntiPagos[idProductoProntiPagos]["Monto"] + ", \"SKU\":\"" + dataProntiPagos[idProductoProntiPagos]["SKU"] + "\", \"Referencia\":" + JsonMapper.ToJson(txtReferenciaCompra.text) + "}";
+        JsonWriter referencia = new JsonWriter { Validate = false };
+        referencia.Write(txtReferenciaCompra.text);
+        string postData = "{\"Monto\":" + dataProntiPagos[idProductoProntiPagos]["Monto"] + ", \"SKU\":\"" + dataProntiPagos[idProductoProntiPagos]["SKU"] + "\", \"Referencia\":" + referencia + "}";
         Debug.Log(postData);
 
         byte[] bytePostData = System.Text.Encoding.ASCII.GetBytes(postData.ToCharArray());
