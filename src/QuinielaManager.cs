@@ -47,7 +47,7 @@ public class QuinielaManager : MonoBehaviour {
 		Debug.Log (www.text);
 		data = JsonMapper.ToObject (www.text);
 		Debug.Log (data);
-		for (int a=0; a<data.Count; a++){
+		for (int a=0; data.IsArray && a<data.Count; a++){
 			// The first item becomes the large banner card and every later item a smaller note
 			// card.
 			if (a == 0) {
