@@ -21,9 +21,8 @@ public class Ejemplo : MonoBehaviour {
 	}
 
 	private IEnumerator Prueba(string dirServicio){
-		string url = dirServicio;
-		Debug.Log (url);
-		WWW www = new WWW ( url );
+		Debug.Log (dirServicio);
+		WWW www = new WWW ( dirServicio );
 		yield return www;
 		Debug.Log (www.text);
 		// Replaces the placeholder with whatever the service returned.

@@ -28,21 +28,18 @@ public class QuinielaManager : MonoBehaviour {
 		string postData = "{\"tipoWS\":\"" + 0 + "\"}";
 		Debug.Log (postData);
 		byte[] bytePostData = Encoding.UTF8.GetBytes( postData.ToCharArray() );
-		string url = dirServicio;
-		Debug.Log (url);
-		WWW www = new WWW ( url , bytePostData );
+		Debug.Log (dirServicio);
+		WWW www = new WWW ( dirServicio , bytePostData );
 		yield return www;
 		Debug.Log (www.text);
 		// The response body itself is the news service URL, so the two requests always run one
 		// after the other.
-		string link = www.text;
-		StartCoroutine (NoticiasWs(link));
+		StartCoroutine (NoticiasWs(www.text));
 	}
 
 	private IEnumerator NoticiasWs(string dirServicio){
-		string url = dirServicio;
-		Debug.Log (url);
-		WWW www = new WWW ( url );
+		Debug.Log (dirServicio);
+		WWW www = new WWW ( dirServicio );
 		yield return www;
 		Debug.Log (www.text);
 		data = JsonMapper.ToObject (www.text);
