@@ -24,8 +24,7 @@ public class QuinielaManager : MonoBehaviour {
 	}
 
 	private IEnumerator Prueba(string dirServicio){
-		// Builds the body {"tipoWS":"0"}, with the zero concatenated as text.
-		string postData = "{\"tipoWS\":\"" + 0 + "\"}";
+		string postData = "{\"tipoWS\":\"0\"}";
 		Debug.Log (postData);
 		byte[] bytePostData = Encoding.UTF8.GetBytes( postData.ToCharArray() );
 		Debug.Log (dirServicio);
